@@ -22,6 +22,7 @@ public class JobTests
     public JobTests()
     {
         PlayerPrefs.DeleteAll();
+        QualitySettings.SetQualityLevel(0);
         Restart();
         Console.SetOut(output);
     }

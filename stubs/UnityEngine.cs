@@ -165,9 +165,15 @@ namespace UnityEngine
             return values;
         }
 
+        // The scripts set every value each frame: the file is written only when one changes.
         static void Set(string key, string value)
         {
-            Values()[key] = value;
+            string old;
+            if (Values().TryGetValue(key, out old) && old == value)
+            {
+                return;
+            }
+            values[key] = value;
             File.WriteAllLines(path, values.Select(pair => pair.Key + "\t" + pair.Value));
         }
 

@@ -178,16 +178,20 @@ public class Host
             {
                 clip = ((AudioSource)o).clip.name;
             }
-            if (o is GameObject && ((GameObject)o).GetComponent<Animation>() != null)
+            Animation wall = o is GameObject ? ((GameObject)o).GetComponent<Animation>() : null;
+            if (wall != null)
             {
-                animation = " | animation " + ((GameObject)o).GetComponent<Animation>().playing;
+                animation = " | animation " + wall.playing;
             }
-            float value;
-            foreach (string name in new[] { "musicVol", "sfxVol" })
+            if (o is AudioMixer)
             {
-                if (o is AudioMixer && ((AudioMixer)o).GetFloat(name, out value))
+                float value;
+                foreach (string name in new[] { "musicVol", "sfxVol" })
                 {
-                    mixer.Add(name + " " + value.ToString(CultureInfo.InvariantCulture));
+                    if (((AudioMixer)o).GetFloat(name, out value))
+                    {
+                        mixer.Add(name + " " + value.ToString(CultureInfo.InvariantCulture));
+                    }
                 }
             }
         }

@@ -108,14 +108,12 @@ public class JobTests
     public void SettingsKept(int level)
     {
         host = new Host(level);
-        Play("MusicSlider -20", "SfxSlider -30", "MouseSensSlider 6", "ToggleInvertX 1", "GOOD");
+        Play("MusicSlider -10", "SfxSlider -5", "MouseSensSlider 3", "ToggleInvertY 1", "GOOD");
         foreach (int next in new[] { 0, 2 })
         {
             Restart();
             host = new Host(next);
-            Assert.Equal(new[] { -20f, -30f, 6f }, new[] { "MusicSlider", "SfxSlider", "MouseSensSlider" }.Select(name => Get<Slider>(name).value));
-            Assert.True(Get<Toggle>("ToggleInvertX").isOn);
-            Assert.Equal(3, menuScript.QualityLevelNumber);
+            AssertSettingsInWidgets();
         }
     }
 

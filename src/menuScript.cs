@@ -68,9 +68,8 @@ public class menuScript: MonoBehaviour
         {
             MouseSensSlider.value = PlayerPrefs.GetFloat("MouseSensSlider");
         }
-        // GetInt returns 0 when unset, which is also FASTEST's level; a saved level 0 is therefore
-        // replaced by the default 2 on the next start.
-        if (PlayerPrefs.GetInt("QualityLevelNumber") == 0)
+        // The default 2 is written only when no level is stored, so a saved FASTEST (0) is kept.
+        if (!PlayerPrefs.HasKey("QualityLevelNumber"))
         {
             PlayerPrefs.SetInt("QualityLevelNumber", QualityLevelNumber);
         }

@@ -45,8 +45,8 @@ public class pauseScript : MonoBehaviour
         MusicSlider.value = PlayerPrefs.GetFloat("MusicSliderValue");
         SfxSlider.value = PlayerPrefs.GetFloat("SfxSliderValue");
         MouseSensSlider.value = PlayerPrefs.GetFloat("MouseSensSlider");
-        // Unlike menuScript, a stored 0 is kept here, so a saved FASTEST level survives into the
-        // game scene.
+        // As in menuScript, a stored 0 is kept, so a saved FASTEST level survives into the game
+        // scene.
         menuScript.QualityLevelNumber = PlayerPrefs.GetInt("QualityLevelNumber");
 
         ToggleInvertX.isOn = PlayerPrefs.GetInt("ToggleInvertX") == 1 ? true : false;

@@ -199,6 +199,11 @@ namespace UnityEngine
             Set("float " + key, value.ToString("R", CultureInfo.InvariantCulture));
         }
 
+        public static bool HasKey(string key)
+        {
+            return Values().ContainsKey("int " + key) || Values().ContainsKey("float " + key);
+        }
+
         public static void DeleteAll()
         {
             values = new Dictionary<string, string>();

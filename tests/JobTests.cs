@@ -380,16 +380,20 @@ public class JobTests
         Assert.Contains("Debug.Log 1", output.ToString());
     }
 
-    // A stored 0 means unset: the menu writes quality 2 and the frame stores sensitivity 4; the
-    // game keeps a stored quality 0.
+    // With nothing stored the menu writes quality 2 and the frame stores sensitivity 4; FASTEST's
+    // stored 0 is kept by the next menu start and by the game.
     [Fact]
     public void StoredZeroes()
     {
         host = new Host(0);
         Assert.Equal(2, PlayerPrefs.GetInt("QualityLevelNumber"));
         Assert.Equal(4, PlayerPrefs.GetFloat("MouseSensSlider"));
-        PlayerPrefs.SetInt("QualityLevelNumber", 0);
-        host = new Host(2);
-        Assert.Equal(0, menuScript.QualityLevelNumber);
+        host.Run("FASTEST");
+        foreach (int next in new[] { 0, 2 })
+        {
+            Restart();
+            host = new Host(next);
+            Assert.Equal(0, menuScript.QualityLevelNumber);
+        }
     }
 }

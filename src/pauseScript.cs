@@ -345,7 +345,8 @@ public class pauseScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Scene 1 is loaded; the next scene's Start resets timeScale and InPause.
+    /// Scene 1, the main menu, is loaded; timeScale and InPause stay as they are until the game
+    /// scene's Start resets them.
     /// </summary>
     public void MainMenuBack()
     {

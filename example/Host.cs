@@ -123,7 +123,7 @@ public class Host
         {
             return State();
         }
-        float? number = words.Length > 1 && words[0] != "key" ? float.Parse(words[1], CultureInfo.InvariantCulture) : (float?)null;
+        float? number = words.Length > 1 && words[0] != "key" ? float.Parse(words[1], CultureInfo.InvariantCulture) : null;
         UnityEngine.Object widget;
         objects.TryGetValue(words[0], out widget);
         if (words[0] == "key")
